@@ -1,0 +1,19 @@
+namespace Norvivia.C4.SDK.Enums
+{
+    internal static class PermissionType
+    {
+        public static readonly System.Guid Create = new System.Guid("AA1A094C-6267-4B72-A499-122788B4F714");
+        public static readonly System.Guid Read = new System.Guid("1B0D4DFD-77FA-4CB3-A7C5-CD6A84EC1B46");
+        public static readonly System.Guid Write = new System.Guid("A94BB81E-3C93-4947-9476-9967C8C145AC");
+        public static readonly System.Guid Delete = new System.Guid("7CE833FA-5EAF-4329-B4A5-8827AF7B0724");
+        public static readonly System.Guid ModifyPermissions = new System.Guid("0657DBF7-003C-4F68-A503-324652626823");
+        public static readonly System.Guid Assign = new System.Guid("4876A6AF-738F-4E3B-A0EA-C8DCEEE2ABB7");
+        public static readonly System.Guid AccessEntry = new System.Guid("FEE4A751-EF92-4B3A-AF77-2BFFC8E7E39F");
+        public static readonly System.Guid DefineAccessEntry = new System.Guid("03C72CB8-1FB5-49E4-B0E7-3B8A954136A6");
+        public static readonly System.Guid RemoteControl = new System.Guid("A401DF22-7783-4BCE-B45A-B2BB0A76AD3A");
+        public static readonly System.Guid CountAttendance = new System.Guid("A5850FAA-0E2A-4B51-ABE0-9CB32F9890CF");
+        public static readonly System.Guid ModifyState = new System.Guid("D5991688-26F0-476F-92B1-5BF96C99337A");
+        public static readonly System.Guid Privilege = new System.Guid("7E4D29EA-F0CE-497F-8FF2-03BD969B8204");
+        public static readonly System.Guid RemoteMonitor = new System.Guid("36ACE63D-BAE5-463D-A697-959DD117EF57");
+    }
+}
