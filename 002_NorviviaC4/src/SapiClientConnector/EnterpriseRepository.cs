@@ -57,9 +57,7 @@ namespace Norvivia.C4.SapiClientConnector
         public void DeleteEnterprise(RawEnterprise enterprise)
         {
             _log.TraceMethod($"Enterprise='{enterprise}'");
-            // This route has no leading slash, so it is joined to the server URL without a
-            // separator.
-            _httpConnector.Delete($"c4/sapi/v1/enterprise/{enterprise.Id}");
+            _httpConnector.Delete($"/c4/sapi/v1/enterprise/{enterprise.Id}");
         }
 
         public void ArchiveEnterprise(RawEnterprise enterprise)

@@ -351,11 +351,11 @@ namespace Norvivia.C4.SapiClientConnector
         }
 
         /// <summary>
-        /// Despite the name, this accepts a certificate only when there are no policy errors.
+        /// Accepts the server's certificate whatever its policy errors.
         /// </summary>
         private static bool AcceptAllCertifications(object sender, X509Certificate certification, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
-            return sslPolicyErrors == SslPolicyErrors.None;
+            return true;
         }
 
         /// <summary>
@@ -396,9 +396,6 @@ namespace Norvivia.C4.SapiClientConnector
                 textReader.Close();
                 throw new ValidationException(errors);
             }
-            // Rewinds for further reading; this requires a seekable response stream, otherwise
-            // setting Position throws.
-            reader.BaseStream.Position = 0;
         }
 
         private HttpWebRequest CreateRequest(string route, string httpMethod)

@@ -119,13 +119,12 @@ namespace Norvivia.C4.SapiClientConnector
         }
 
         /// <summary>
-        /// Posts the free-text filter as the body; this path has no leading slash, unlike every
-        /// other path in this class.
+        /// Posts the free-text filter as the body.
         /// </summary>
         public List<RawPerson> FilterPerson(string filter)
         {
             _log.TraceMethod("Filter='" + filter + "'");
-            var result = _httpConnector.Post<List<RawPerson>>("c4/sapi/v1/persons/search", filter);
+            var result = _httpConnector.Post<List<RawPerson>>("/c4/sapi/v1/persons/search", filter);
             return result;
         }
 

@@ -1,0 +1,6 @@
+namespace Norvivia.C4.SimpleInterfaces
+{
+    public class ConnectedClientId
+    {
+    }
+}

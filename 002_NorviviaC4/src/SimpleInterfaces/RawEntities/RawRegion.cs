@@ -1,0 +1,11 @@
+using System;
+
+namespace Norvivia.C4.SimpleInterfaces.RawEntities
+{
+    public class RawRegion : IHierarchyItem
+    {
+        public Guid Id { get; set; }
+
+        public Guid? ParentId { get; set; }
+    }
+}

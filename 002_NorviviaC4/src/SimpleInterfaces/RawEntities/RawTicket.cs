@@ -1,0 +1,9 @@
+using System;
+
+namespace Norvivia.C4.SimpleInterfaces.RawEntities
+{
+    public class RawTicket
+    {
+        public Guid Id { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Norvivia.C4.SimpleInterfaces.RawEntities.Thrifts
+{
+    public class Paging
+    {
+    }
+}
