@@ -156,6 +156,7 @@ namespace Norvivia.C4.SapiClientConnector
         /// </summary>
         private void ScheduleMessageTimer(object state)
         {
+            _timer?.Dispose();
             _timer = new Timer(OnMessageProcessingTimer, state, MessageCheckPeriodInMs, 0);
         }
 

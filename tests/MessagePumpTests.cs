@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Concurrent;
+using Norvivia.C4.SimpleInterfaces;
+using Norvivia.C4.SimpleInterfaces.RawEntities;
+using Xunit;
+
+namespace Norvivia.C4.Tests
+{
+    public class MessagePumpTests : StandInTest
+    {
+        [Fact]
+        public void PumpDeliversMessagesAndLogsInAgainAfterLosingTheServer()
+        {
+            var connector = Login();
+            var states = new BlockingCollection<MessagePumpState>();
+            var messages = new BlockingCollection<Guid>();
+            connector.Messages.OnStateChanged += (sender, e) => states.Add(e.State);
+            connector.Messages.OnMessage += (sender, e) => messages.Add(e.Message.Id);
+
+            connector.Messages.Start();
+            Assert.Equal(MessagePumpState.Connected, Next(states));
+            var message = new RawMessage { Id = Guid.NewGuid() };
+            Assert.True(connector.Messages.Send(message));
+            Assert.Equal(message.Id, Next(messages));
+
+            Server.Dispose();
+            Assert.Equal(MessagePumpState.ConnectionLost, Next(states));
+            StartServer();
+            Assert.Equal(MessagePumpState.Reconnected, Next(states));
+
+            connector.Disconnect();
+        }
+
+        private static T Next<T>(BlockingCollection<T> items)
+        {
+            Assert.True(items.TryTake(out var item, TimeSpan.FromSeconds(10)));
+            return item;
+        }
+    }
+}
