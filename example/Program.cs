@@ -16,7 +16,7 @@ namespace Example
         private static int Main(string[] args)
         {
             var connector = (IConnector)ConnectorsConfiguration.GetConnectorFor("", "RestClient");
-            var result = connector.Connect(new Uri(args[0]), args[1], args[2], out var sessionToken);
+            var result = connector.Connect(new Uri(args[0]), args[1], args[2], out _);
             Console.WriteLine($"Connect: {result}");
             if (result != ConnectionResult.Ok)
                 return 1;
