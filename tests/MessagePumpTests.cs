@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Threading;
 using Norvivia.C4.SimpleInterfaces;
 using Norvivia.C4.SimpleInterfaces.RawEntities;
 using Xunit;
@@ -28,6 +29,31 @@ namespace Norvivia.C4.Tests
             StartServer();
             Assert.Equal(MessagePumpState.Reconnected, Next(states));
 
+            connector.Disconnect();
+        }
+
+        [Fact]
+        public void PollRunningDuringStopDoesNotStartThePumpAgain()
+        {
+            var connector = Login();
+            var handling = new ManualResetEventSlim();
+            var stopped = new ManualResetEventSlim();
+            var lastState = MessagePumpState.ConnectionLost;
+            connector.Messages.OnStateChanged += (sender, e) => lastState = e.State;
+            connector.Messages.OnMessage += (sender, e) =>
+            {
+                handling.Set();
+                stopped.Wait(TimeSpan.FromSeconds(10));
+            };
+
+            connector.Messages.Start();
+            Assert.True(connector.Messages.Send(new RawMessage { Id = Guid.NewGuid() }));
+            Assert.True(handling.Wait(TimeSpan.FromSeconds(10)));
+            connector.Messages.Stop();
+            stopped.Set();
+            Thread.Sleep(1500);
+
+            Assert.Equal(MessagePumpState.Started, lastState);
             connector.Disconnect();
         }
 

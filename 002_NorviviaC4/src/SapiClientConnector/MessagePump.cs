@@ -23,6 +23,8 @@ namespace Norvivia.C4.SapiClientConnector
         /// </summary>
         private const int MessageCheckPeriodInMs = 500;
         private Timer _timer;
+        private readonly object _timerLock = new object();
+        private bool _stopped;
         public event EventHandler<MessageEventArgs> OnMessage;
         public event EventHandler<MessagePumpStateChangedEventArgs> OnStateChanged;
         private MessagePumpState _msgPumpState;
@@ -50,6 +52,7 @@ namespace Norvivia.C4.SapiClientConnector
             _log.TraceMethod();
             // The timer starts before the server is told to start, so the first polls may come
             // before the start call returns.
+            _stopped = false;
             ScheduleMessageTimer(null);
 
             _httpConnector.Post("/c4/sapi/v1/messages/start", "");
@@ -58,9 +61,13 @@ namespace Norvivia.C4.SapiClientConnector
         public void Stop()
         {
             _log.TraceMethod();
-            // Disposing does not wait for a poll in progress; that poll can still re-arm a new
-            // timer afterwards.
-            _timer?.Dispose();
+            // Disposing does not wait for a poll in progress; the stopped flag keeps that poll
+            // from re-arming the timer afterwards.
+            lock (_timerLock)
+            {
+                _stopped = true;
+                _timer?.Dispose();
+            }
 
             _httpConnector.Post("/c4/sapi/v1/messages/stop", "");
 
@@ -156,8 +163,13 @@ namespace Norvivia.C4.SapiClientConnector
         /// </summary>
         private void ScheduleMessageTimer(object state)
         {
-            _timer?.Dispose();
-            _timer = new Timer(OnMessageProcessingTimer, state, MessageCheckPeriodInMs, 0);
+            lock (_timerLock)
+            {
+                if (_stopped)
+                    return;
+                _timer?.Dispose();
+                _timer = new Timer(OnMessageProcessingTimer, state, MessageCheckPeriodInMs, 0);
+            }
         }
 
         private void OnMessageProcessingTimer(object state)
