@@ -13,6 +13,9 @@ namespace Norvivia.C4.Tests
         public void PumpDeliversMessagesAndLogsInAgainAfterLosingTheServer()
         {
             var connector = Login();
+            // The pump logs in again as the user of the last Connect, after a Disconnect.
+            connector.Disconnect();
+            Assert.Equal(ConnectionResult.Ok, connector.Connect(Url, "operator", "secret", out _));
             var states = new BlockingCollection<MessagePumpState>();
             var messages = new BlockingCollection<Guid>();
             connector.Messages.OnStateChanged += (sender, e) => states.Add(e.State);
@@ -54,6 +57,32 @@ namespace Norvivia.C4.Tests
             Thread.Sleep(1500);
 
             Assert.Equal(MessagePumpState.Started, lastState);
+            connector.Disconnect();
+        }
+
+        [Fact]
+        public void PollRunningDuringDisposeEndsThePolling()
+        {
+            var connector = Login();
+            var handling = new ManualResetEventSlim();
+            var disposed = new ManualResetEventSlim();
+            var delivered = 0;
+            connector.Messages.OnMessage += (sender, e) =>
+            {
+                Interlocked.Increment(ref delivered);
+                handling.Set();
+                disposed.Wait(TimeSpan.FromSeconds(10));
+            };
+
+            connector.Messages.Start();
+            Assert.True(connector.Messages.Send(new RawMessage { Id = Guid.NewGuid() }));
+            Assert.True(handling.Wait(TimeSpan.FromSeconds(10)));
+            ((IDisposable)connector.Messages).Dispose();
+            disposed.Set();
+            Assert.True(connector.Messages.Send(new RawMessage { Id = Guid.NewGuid() }));
+            Thread.Sleep(1500);
+
+            Assert.Equal(1, delivered);
             connector.Disconnect();
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using Norvivia.C4.SimpleInterfaces;
 using Norvivia.C4.SimpleInterfaces.RawEntities;
 using Xunit;
@@ -223,6 +224,8 @@ namespace Norvivia.C4.Tests
             Assert.Throws<InvalidOperationException>(() => _connector.Persons.GetPerson(Guid.NewGuid()));
             _connector.Disconnect();
             Assert.Throws<UnauthorizedAccessException>(() => _connector.Persons.LoadPersons());
+            Server.Dispose();
+            Assert.Equal(WebExceptionStatus.ConnectFailure, Assert.Throws<WebException>(() => _connector.Persons.DeletePerson(person)).Status);
         }
 
         private static void AssertCreateReadUpdateDelete<T>(T record, Func<T, Guid> idOf, Action<T> create, Func<Guid, T> get, Func<List<T>> getAll,

@@ -42,6 +42,10 @@ namespace Norvivia.C4.SapiClientConnector
                 {
                     break;
                 }
+                else if (reader.TokenType == JsonToken.StartArray)
+                {
+                    dictionary[key] = JArray.Load(reader);
+                }
                 else if (reader.TokenType == JsonToken.StartObject)
                 {
                     var jToken = JObject.Load(reader);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Security;
+using System.Runtime.ExceptionServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using Norvivia.C4.SimpleInterfaces;
@@ -80,18 +81,21 @@ namespace Norvivia.C4.SapiClientConnector
                     if (httpWebResponse.StatusCode == HttpStatusCode.NotFound)
                     {
                         connectionResult = ConnectionResult.OldServer;
+                        httpWebResponse.Close();
                         return null;
                     }
 
                     if (httpWebResponse.StatusCode == HttpStatusCode.InternalServerError)
                     {
                         connectionResult = ConnectionResult.Exception;
+                        httpWebResponse.Close();
                         return null;
                     }
 
                     if (httpWebResponse.StatusCode == HttpStatusCode.Forbidden)
                     {
                         connectionResult =  ConnectionResult.Forbidden;
+                        httpWebResponse.Close();
                         return null;
                     }
 
@@ -157,6 +161,7 @@ namespace Norvivia.C4.SapiClientConnector
                 {
                     var etags = httpresponse.Headers.GetValues("ETag");
                     _etag = etags?[0].Trim('"');
+                    httpresponse.Close();
                     return default(T);
                 }
 
@@ -360,11 +365,14 @@ namespace Norvivia.C4.SapiClientConnector
 
         /// <summary>
         /// Either throws ValidationException for a named server error or returns a fixed generic
-        /// message; the server's text is never returned.
+        /// message; the server's text is never returned. A failure with no response, such as an
+        /// unreachable server, is rethrown unchanged.
         /// </summary>
         private string GetExceptionText(WebException exception)
         {
             var webResponse = exception.Response;
+            if (webResponse == null)
+                ExceptionDispatchInfo.Capture(exception).Throw();
             using (var stream = webResponse.GetResponseStream())
             {
                 var reader = new StreamReader(stream, Encoding.UTF8);

@@ -133,10 +133,11 @@ namespace Norvivia.C4.SapiClientConnector
                     _msgPumpState = MessagePumpState.ConnectionLost;
                     InvokeOnStateChanged(this, new MessagePumpStateChangedEventArgs(_msgPumpState));
                 }
-                else if (e.GetType() == typeof(UnauthorizedAccessException))
+                else if (e.GetType() == typeof(UnauthorizedAccessException) && !_stopped)
                 {
                     // A session expired on the server; after a good reconnect, Start sends the
-                    // start call again and replaces the timer.
+                    // start call again and replaces the timer. A pump stopped while this poll ran
+                    // does not log in again.
                     var result = _connector.Reconnect();
                     if (result == ConnectionResult.Success)
                     {
@@ -182,8 +183,12 @@ namespace Norvivia.C4.SapiClientConnector
 
         public void Dispose()
         {
-            _timer?.Dispose();
-            _timer = null;
+            lock (_timerLock)
+            {
+                _stopped = true;
+                _timer?.Dispose();
+                _timer = null;
+            }
         }
 
     }

@@ -18,10 +18,12 @@ namespace Norvivia.C4.SapiClientConnector
         /// the correct type for serialization.
         /// If the class have a custom serializer, then it takes priority over TypeNameHanling
         /// If you do not add your converter here it will not be used.
+        /// The type names read back are bound only to known types, see KnownTypesBinder.
         /// </summary>
         internal static readonly JsonSerializerSettings JsonSerializerSettings = new JsonSerializerSettings
         {
             TypeNameHandling = TypeNameHandling.Auto,
+            SerializationBinder = new KnownTypesBinder(),
             DateParseHandling = DateParseHandling.DateTime,
             DateTimeZoneHandling = DateTimeZoneHandling.Utc,
             NullValueHandling = NullValueHandling.Ignore,
@@ -65,14 +67,12 @@ namespace Norvivia.C4.SapiClientConnector
         public ConnectionResult Connect(Uri serverUrl, string userName, string password, out string sessionToken)
         {
             _httpConnector.SetUrl(serverUrl);
-            if (_serverUrl == null)
-            {
-                _serverUrl = serverUrl;
-                _userName = userName;
-                _secureUserPassword = ConvertToSecureString(password);
-            }
+            _serverUrl = serverUrl;
+            _userName = userName;
+            _secureUserPassword?.Dispose();
+            _secureUserPassword = ConvertToSecureString(password);
             _log.Trace(string.Format("Server URL ='{0}', User name='{1}'", serverUrl, userName));
-            var responseMessage = _httpConnector.Get("/c4/sapi/auth/logintype?username=" + userName, out var connectionResult);
+            var responseMessage = _httpConnector.Get("/c4/sapi/auth/logintype?username=" + HttpUtility.UrlEncode(userName), out var connectionResult);
             sessionToken = "";
             if (string.IsNullOrEmpty(responseMessage))
             {
@@ -107,6 +107,7 @@ namespace Norvivia.C4.SapiClientConnector
                 return ConnectionResult.Unauthorized;
             }
             Sessiontoken = sessionToken;
+            _spiKeepAlive?.Dispose();
             _spiKeepAlive = new SapiKeepAlive(_httpConnector);
             return ConnectionResult.Ok;
         }
@@ -192,7 +193,7 @@ namespace Norvivia.C4.SapiClientConnector
 
         private ConnectionResult FormsAuthentication(string userName, string password, out string sessionToken)
         {
-            var responseMessage = _httpConnector.Get("/c4/sapi/auth/forms?username=" + userName, out var connectionResult);
+            var responseMessage = _httpConnector.Get("/c4/sapi/auth/forms?username=" + HttpUtility.UrlEncode(userName), out var connectionResult);
             sessionToken = "";
             if (string.IsNullOrEmpty(responseMessage))
             {
@@ -205,7 +206,7 @@ namespace Norvivia.C4.SapiClientConnector
             passwordHash = Norvivia.C4.SapiClientConnector.Internal.HttpUtility.UrlEncode(passwordHash);
 
 
-            responseMessage = _httpConnector.Get("/c4/sapi/auth/forms?username=" + userName + "&passwordHash=" + passwordHash, out connectionResult);
+            responseMessage = _httpConnector.Get("/c4/sapi/auth/forms?username=" + HttpUtility.UrlEncode(userName) + "&passwordHash=" + passwordHash, out connectionResult);
             if (string.IsNullOrEmpty(responseMessage))
             {
                 return connectionResult;

@@ -11,6 +11,8 @@ namespace Norvivia.C4.SapiClientConnector
         private readonly HttpConnector _httpConnector;
 
         private Timer _timer;
+        private readonly object _timerLock = new object();
+        private bool _disposed;
 
 
         public SapiKeepAlive(HttpConnector httpConnector)
@@ -21,7 +23,13 @@ namespace Norvivia.C4.SapiClientConnector
 
         private void ScheduleKeepAliveTimer(object state, TimeSpan repeatPeriod)
         {
-            _timer = new Timer(OnKeepAliveProcessingTimer, state, repeatPeriod, TimeSpan.Zero);
+            lock (_timerLock)
+            {
+                if (_disposed)
+                    return;
+                _timer?.Dispose();
+                _timer = new Timer(OnKeepAliveProcessingTimer, state, repeatPeriod, TimeSpan.Zero);
+            }
         }
 
         private void OnKeepAliveProcessingTimer(object state)
@@ -52,8 +60,12 @@ namespace Norvivia.C4.SapiClientConnector
 
         public void Dispose()
         {
-            _timer?.Dispose();
-            _timer = null;
+            lock (_timerLock)
+            {
+                _disposed = true;
+                _timer?.Dispose();
+                _timer = null;
+            }
         }
     }
 }
