@@ -92,15 +92,15 @@ namespace Norvivia.C4.ConnectorsConfiguration
 			{
 				// An explicitly set directory wins; a null or empty value falls back to the app
 				// setting, which may itself be null.
-				if (string.IsNullOrEmpty(ConnectorsConfiguration._connectorDirectory))
+				if (string.IsNullOrEmpty(_connectorDirectory))
 				{
 					return Config.AppSettings.Get("ConnectorDirectory");
 				}
-				return ConnectorsConfiguration._connectorDirectory;
+				return _connectorDirectory;
 			}
 			set
 			{
-				ConnectorsConfiguration._connectorDirectory = value;
+				_connectorDirectory = value;
 			}
 		}
 
@@ -113,19 +113,19 @@ namespace Norvivia.C4.ConnectorsConfiguration
 			AppDomain.CurrentDomain.AssemblyResolve += AppDomainOnAssemblyResolve;
 			try
 			{
-				if (ConnectorsConfiguration._definition.TryGetValue(configName, out var value))
+				if (_definition.TryGetValue(configName, out var connectorTypes))
 				{
 					// A null or empty predecessor maps to the "" key, which selects the first
 					// connector of a chain; an unknown predecessor, such as the last link
 					// SqlConnector under StandardServer, throws.
-					if (value.TryGetValue(string.IsNullOrEmpty(assemblyName) ? "" : assemblyName, out var value2))
+					if (connectorTypes.TryGetValue(string.IsNullOrEmpty(assemblyName) ? "" : assemblyName, out var typeName))
 					{
 						// Type.GetType returns null rather than throwing when the type or its
 						// assembly cannot be found, hence the explicit check.
-						Type type = Type.GetType(value2);
+						Type type = Type.GetType(typeName);
 						if (type == null)
 						{
-							throw new InvalidOperationException("unable to create type from '" + value2 + "'");
+							throw new InvalidOperationException("unable to create type from '" + typeName + "'");
 						}
 						return Activator.CreateInstance(type);
 					}
@@ -141,12 +141,12 @@ namespace Norvivia.C4.ConnectorsConfiguration
 
 		private static Assembly AppDomainOnAssemblyResolve(object sender, ResolveEventArgs args)
 		{
-			string connectorDirectory = ConnectorsConfiguration.ConnectorDirectory;
+			string connectorDirectory = ConnectorDirectory;
 
 			if (connectorDirectory == null)
 			{
 				InvalidOperationException ex = new InvalidOperationException("'ConnectorDirectory' value is missing in app.config");
-				ConnectorsConfiguration._log.Error("'ConnectorDirectory' value is missing in app.config", ex);
+				_log.Error("'ConnectorDirectory' value is missing in app.config", ex);
 				throw ex;
 			}
 
@@ -167,9 +167,9 @@ namespace Norvivia.C4.ConnectorsConfiguration
 					// rather than the probing path.
 					return Assembly.LoadFile(fileInfo.FullName);
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					ConnectorsConfiguration._log.Error(ex2.Message, ex2);
+					_log.Error(ex.Message, ex);
 					throw;
 				}
 			}
