@@ -180,10 +180,10 @@ namespace Norvivia.C4.SapiClientConnector
         /// <summary>
         /// The requested PIN length is sent as a path segment, not as a query parameter.
         /// </summary>
-        public List<RawCredential> GetRandomPins(int pinLenght)
+        public List<RawCredential> GetRandomPins(int pinLength)
         {
-            _log.TraceMethod($"PinLenght='{pinLenght}'");
-            return _httpConnector.Get<List<RawCredential>>($"/c4/sapi/v1/credentials/{pinLenght}/randompins");
+            _log.TraceMethod($"PinLength='{pinLength}'");
+            return _httpConnector.Get<List<RawCredential>>($"/c4/sapi/v1/credentials/{pinLength}/randompins");
         }
 
         /// <summary>

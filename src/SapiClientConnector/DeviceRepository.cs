@@ -95,10 +95,10 @@ namespace Norvivia.C4.SapiClientConnector
             _log.TraceMethod($"changedFrom='{changedFrom}'");
             // The round-trip "o" format with the invariant culture keeps the date text the same on
             // every machine, for example 2020-01-02T03:04:05.0000000Z for a UTC time.
-            var root = changedFrom.ToString("o", CultureInfo.InvariantCulture);
+            var iso = changedFrom.ToString("o", CultureInfo.InvariantCulture);
             // Round-trip text can contain '+' and ':' in time zone offsets; encoding them stops a
             // '+' from being read as a space in the query.
-            var encoded = HttpUtility.UrlEncode(root);
+            var encoded = HttpUtility.UrlEncode(iso);
             var result = _httpConnector.Get<Dictionary<Guid, List<Guid>>>("/c4/sapi/v1/devices/statuses?changedFrom=" + encoded);
             return result;
         }
@@ -155,21 +155,21 @@ namespace Norvivia.C4.SapiClientConnector
         public void ImportDevice(List<RawDevice> devices)
         {
             _log.TraceMethod("()");
-            var existDevices = LoadDevices();
+            var existingDevices = LoadDevices();
             // Only the keys are used, as a set of existing ids. A duplicate Id coming from the
             // server would make Add throw.
-            var existDevicesList = new Dictionary<Guid, object>();
-            foreach (var item in existDevices)
-                existDevicesList.Add(item.Id, null);
+            var existingKeys = new Dictionary<Guid, object>();
+            foreach (var item in existingDevices)
+                existingKeys.Add(item.Id, null);
             // The input is sorted so that each parent comes before its children. That way a parent
             // is already on the server when a child that refers to it is created.
-            var tmp = Utils.ListToHierarchy(devices);
-            var newDevices = Utils.SortHierarchyByParents(tmp);
+            var newDevicesHierarchy = Utils.ListToHierarchy(devices);
+            var newDevices = Utils.SortHierarchyByParents(newDevicesHierarchy);
             foreach (var item in newDevices)
             {
                 // Whether a device exists is decided only from the snapshot taken at the start.
                 // Devices created earlier in this loop are not added to it.
-                if (!existDevicesList.ContainsKey(item.Id))
+                if (!existingKeys.ContainsKey(item.Id))
                     CreateDevice(item);
                 else
                     UpdateDevice(item);

@@ -49,11 +49,11 @@ namespace Norvivia.C4.SapiClientConnector
                 else if (reader.TokenType == JsonToken.StartObject)
                 {
                     var jToken = JObject.Load(reader);
-                    var stringObject = (string)jToken.SelectToken("$type");
+                    var typeName = (string)jToken.SelectToken("$type");
                     Type type = null;
-                    if (stringObject != null)
+                    if (typeName != null)
                     {
-                        type = Type.GetType(stringObject);
+                        type = Type.GetType(typeName);
                     }
                     if (type != null)
                     {

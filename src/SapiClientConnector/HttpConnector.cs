@@ -53,7 +53,7 @@ namespace Norvivia.C4.SapiClientConnector
 
             // This sets a process-wide static, so it affects every HTTPS request in the
             // application, not just this one.
-            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertifications;
+            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertificates;
             try
             {
                 var httpResponse = request.GetResponse();
@@ -119,7 +119,7 @@ namespace Norvivia.C4.SapiClientConnector
         public T Get<T>(string route, bool sendEtag = false)
         {
             var request = CreateRequest(route, "GET");
-            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertifications;
+            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertificates;
 
             if (sendEtag)
                 request.Headers.Add("If-None-Match", _etag);
@@ -183,7 +183,7 @@ namespace Norvivia.C4.SapiClientConnector
         public string KeepSapiSessionAlive()
         {
             var request = CreateRequest("/c4/sapi/auth/keepalive", "GET");
-            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertifications;
+            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertificates;
             var httpResponse = request.GetResponse();
 
             using (var stream = httpResponse.GetResponseStream())
@@ -358,7 +358,7 @@ namespace Norvivia.C4.SapiClientConnector
         /// <summary>
         /// Accepts the server's certificate whatever its policy errors.
         /// </summary>
-        private static bool AcceptAllCertifications(object sender, X509Certificate certification, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+        private static bool AcceptAllCertificates(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
             return true;
         }

@@ -66,8 +66,8 @@ namespace Norvivia.C4.SapiClientConnector
             // stay in the query string.
             var response = _httpConnector.Post($"/c4/sapi/v1/logs/query?from={from}&to={to}&top={top}", filter);
 
-            var json = JsonConvert.DeserializeObject<List<RawLog>>(response);
-            return json;
+            var logs = JsonConvert.DeserializeObject<List<RawLog>>(response);
+            return logs;
         }
 
         public List<RawLog> GetLogs(Guid filterId, Dictionary<string, object> arguments, Paging page)
@@ -82,8 +82,8 @@ namespace Norvivia.C4.SapiClientConnector
 
             var response = _httpConnector.Post($"/c4/sapi/v1/logs/arguments?filterId={filterId}", data);
 
-            var json = JsonConvert.DeserializeObject<List<RawLog>>(response);
-            return json;
+            var logs = JsonConvert.DeserializeObject<List<RawLog>>(response);
+            return logs;
         }
 
         public void CreateLog(RawLog log)

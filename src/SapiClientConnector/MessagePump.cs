@@ -42,9 +42,8 @@ namespace Norvivia.C4.SapiClientConnector
         public bool Send(RawMessage message)
         {
             _log.TraceMethod($"MessageId='{message.Id}'");
-            var x = _httpConnector.Post("/c4/sapi/v1/messages", message);
-            var reply = JsonConvert.DeserializeObject<bool>(x);
-            return reply;
+            var response = _httpConnector.Post("/c4/sapi/v1/messages", message);
+            return JsonConvert.DeserializeObject<bool>(response);
         }
 
         public void Start()
@@ -78,7 +77,7 @@ namespace Norvivia.C4.SapiClientConnector
 
         public void SetFilter(Guid filterId)
         {
-            _log.TraceMethod($"MessageId='{filterId}'");
+            _log.TraceMethod($"FilterId='{filterId}'");
             _httpConnector.Post($"/c4/sapi/v1/messages/setfilter/{filterId}", "");
         }
 
@@ -125,10 +124,10 @@ namespace Norvivia.C4.SapiClientConnector
             }
             catch (Exception e)
             {
-                var errorExc = e as WebException;
+                var webException = e as WebException;
                 // Only a connect failure counts as lost connection, and it is reported once until
                 // a poll succeeds again.
-                if (errorExc?.Status == WebExceptionStatus.ConnectFailure && _msgPumpState != MessagePumpState.ConnectionLost)
+                if (webException?.Status == WebExceptionStatus.ConnectFailure && _msgPumpState != MessagePumpState.ConnectionLost)
                 {
                     _msgPumpState = MessagePumpState.ConnectionLost;
                     InvokeOnStateChanged(this, new MessagePumpStateChangedEventArgs(_msgPumpState));

@@ -16,7 +16,7 @@ namespace Norvivia.C4.SapiClientConnector
         public PermissionRepository(IHttpConnector httpConnector)
         {
             _log.TraceMethod("()");
-            this._httpConnector = httpConnector;
+            _httpConnector = httpConnector;
         }
 
         public List<Permission> GetAll()

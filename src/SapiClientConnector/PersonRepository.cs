@@ -20,7 +20,7 @@ namespace Norvivia.C4.SapiClientConnector
         public PersonRepository(IHttpConnector httpConnector)
         {
             _log.TraceMethod("()");
-            this._httpConnector = httpConnector;
+            _httpConnector = httpConnector;
         }
 
         public List<RawPerson> LoadPersons()

@@ -17,7 +17,7 @@ namespace Norvivia.C4.SapiClientConnector
 
         public ReceptionRepository(IHttpConnector httpConnector)
         {
-            this._httpConnector = httpConnector;
+            _httpConnector = httpConnector;
         }
 
         public List<RawReception> GetAll()

@@ -19,7 +19,7 @@ namespace Norvivia.C4.SapiClientConnector
         public RegionRepository(IHttpConnector httpConnector)
         {
             _log.TraceMethod("()");
-            this._httpConnector = httpConnector;
+            _httpConnector = httpConnector;
         }
 
         public List<RawRegion> LoadRegions()
@@ -79,8 +79,8 @@ namespace Norvivia.C4.SapiClientConnector
         {
             _log.TraceMethod("filter='" + filter + "'");
             var result = _httpConnector.Post("/c4/sapi/v1/regions/search", filter);
-            var lvrResult = Newtonsoft.Json.JsonConvert.DeserializeObject<List<RawRegion>>(result);
-            return lvrResult;
+            var regions = Newtonsoft.Json.JsonConvert.DeserializeObject<List<RawRegion>>(result);
+            return regions;
         }
 
         /// <summary>

@@ -41,10 +41,10 @@ namespace Norvivia.C4.SapiClientConnector
         private SecureString _secureUserPassword;
         private string _userName;
         private Uri _serverUrl;
-        private SapiKeepAlive _spiKeepAlive;
+        private SapiKeepAlive _sapiKeepAlive;
 
 
-        protected string Sessiontoken = string.Empty;
+        protected string SessionToken = string.Empty;
 
         public SapiConnector()
         {
@@ -106,9 +106,9 @@ namespace Norvivia.C4.SapiClientConnector
             {
                 return ConnectionResult.Unauthorized;
             }
-            Sessiontoken = sessionToken;
-            _spiKeepAlive?.Dispose();
-            _spiKeepAlive = new SapiKeepAlive(_httpConnector);
+            SessionToken = sessionToken;
+            _sapiKeepAlive?.Dispose();
+            _sapiKeepAlive = new SapiKeepAlive(_httpConnector);
             return ConnectionResult.Ok;
         }
 
@@ -203,7 +203,7 @@ namespace Norvivia.C4.SapiClientConnector
             var passwordHash = CalculateHash(password, responseMessage);
 
 
-            passwordHash = Norvivia.C4.SapiClientConnector.Internal.HttpUtility.UrlEncode(passwordHash);
+            passwordHash = HttpUtility.UrlEncode(passwordHash);
 
 
             responseMessage = _httpConnector.Get("/c4/sapi/auth/forms?username=" + HttpUtility.UrlEncode(userName) + "&passwordHash=" + passwordHash, out connectionResult);
@@ -222,9 +222,9 @@ namespace Norvivia.C4.SapiClientConnector
             var hashedPass = password;
             foreach (var salt in saltArray)
             {
-                using (var h2Kdf = new System.Security.Cryptography.Rfc2898DeriveBytes(hashedPass, Encoding.UTF8.GetBytes(salt.PadRight(20))))
+                using (var deriveBytes = new System.Security.Cryptography.Rfc2898DeriveBytes(hashedPass, Encoding.UTF8.GetBytes(salt.PadRight(20))))
                 {
-                    hashedPass = Convert.ToBase64String(h2Kdf.GetBytes(64));
+                    hashedPass = Convert.ToBase64String(deriveBytes.GetBytes(64));
                 }
             }
             return hashedPass;
@@ -233,8 +233,8 @@ namespace Norvivia.C4.SapiClientConnector
         private ConnectionResult WindowsAuthentication(string userName, string password, out string sessionToken)
         {
             _log.Trace("User='" + userName + "'");
-            var credent = new NetworkCredential(userName, password);
-            var responseMessage = _httpConnector.Get("/c4/sapi/auth/windows", out var connectionResult, credent);
+            var credentials = new NetworkCredential(userName, password);
+            var responseMessage = _httpConnector.Get("/c4/sapi/auth/windows", out var connectionResult, credentials);
             sessionToken = "";
             if (!string.IsNullOrEmpty(responseMessage))
             {
@@ -248,7 +248,7 @@ namespace Norvivia.C4.SapiClientConnector
         public void Dispose()
         {
             _secureUserPassword?.Dispose();
-            _spiKeepAlive?.Dispose();
+            _sapiKeepAlive?.Dispose();
         }
     }
 }

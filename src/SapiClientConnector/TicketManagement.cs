@@ -38,7 +38,7 @@ namespace Norvivia.C4.SapiClientConnector
 
         public RawTicket GetTicket(Guid ticketId)
         {
-            _log.TraceMethod($"AlalrmId='{ticketId}'");
+            _log.TraceMethod($"AlarmId='{ticketId}'");
             var result = _httpConnector.Get<RawTicket>($"/c4/sapi/v1/tickets/{ticketId}");
             return result;
         }
@@ -71,19 +71,19 @@ namespace Norvivia.C4.SapiClientConnector
         /// </summary>
         public void Update(RawTicket ticket)
         {
-            _log.TraceMethod($"AlalrmId='{ticket.Id}'");
+            _log.TraceMethod($"AlarmId='{ticket.Id}'");
             _httpConnector.Put($"/c4/sapi/v1/tickets/{ticket.Id}", ticket);
         }
 
         public void Create(RawTicket ticket)
         {
-            _log.TraceMethod($"AlalrmId='{ticket.Id}'");
+            _log.TraceMethod($"AlarmId='{ticket.Id}'");
             _httpConnector.Post("/c4/sapi/v1/tickets", ticket);
         }
 
         public void Delete(RawTicket ticket)
         {
-            _log.TraceMethod($"AlalrmId='{ticket.Id}'");
+            _log.TraceMethod($"AlarmId='{ticket.Id}'");
             _httpConnector.Delete($"/c4/sapi/v1/tickets/{ticket.Id}");
         }
     }

@@ -9,12 +9,12 @@ namespace Norvivia.C4.SapiClientConnector
     {
         public VisitorModuleRepository(IHttpConnector httpConnector, CredentialRepository credentialRepository)
         {
-            this.Visitors = new VisitorRepository(httpConnector);
+            Visitors = new VisitorRepository(httpConnector);
             // Visits also need the credential repository, which the caller supplies rather than
             // this class creating it.
-            this.Visits = new VisitRepository(httpConnector, credentialRepository);
-            this.Receptions = new ReceptionRepository(httpConnector);
-            this.Settings = new VisitorSettingsRepository(httpConnector);
+            Visits = new VisitRepository(httpConnector, credentialRepository);
+            Receptions = new ReceptionRepository(httpConnector);
+            Settings = new VisitorSettingsRepository(httpConnector);
         }
 
         public IVisitorRepository Visitors

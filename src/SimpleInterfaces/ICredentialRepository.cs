@@ -46,7 +46,7 @@ namespace Norvivia.C4.SimpleInterfaces
 
         List<Finger> GetFingers(Guid credentialId);
 
-        List<RawCredential> GetRandomPins(int pinLenght);
+        List<RawCredential> GetRandomPins(int pinLength);
 
         bool CanCreateCredential(RawCredential credential);
 

@@ -5,14 +5,14 @@ namespace Norvivia.C4.SapiClientConnector.Internal
         public static char IntToHex(int n)
         {
             if (n > 9)
-                return (char)(n - 10 + 97);
+                return (char)(n - 10 + 'a');
             else
-                return (char)(n + 48);
+                return (char)(n + '0');
         }
 
         public static bool IsUrlSafeChar(char ch)
         {
-            if ((ch >= 97 && ch <= 122) || (ch >= 65 && ch <= 90) || (ch >= 48 && ch <= 57))
+            if ((ch >= 'a' && ch <= 'z') || (ch >= 'A' && ch <= 'Z') || (ch >= '0' && ch <= '9'))
                 return true;
             switch (ch)
             {

@@ -11,14 +11,14 @@ namespace Norvivia.C4.SapiClientConnector.Internal
         {
             if (str == null)
                 return null;
-            return UrlEncode(str, System.Text.Encoding.UTF8);
+            return UrlEncode(str, Encoding.UTF8);
         }
 
         public static string UrlEncode(string str, Encoding e)
         {
             if (str == null)
                 return null;
-            return System.Text.Encoding.ASCII.GetString(UrlEncodeToBytes(str, e));
+            return Encoding.ASCII.GetString(UrlEncodeToBytes(str, e));
         }
 
         public static byte[] UrlEncodeToBytes(string str, Encoding e)
