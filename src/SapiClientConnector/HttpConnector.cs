@@ -154,21 +154,21 @@ namespace Norvivia.C4.SapiClientConnector
                     throw;
                 }
 
-                var httpresponse = (HttpWebResponse) webException.Response;
+                var httpResponse = (HttpWebResponse) webException.Response;
                 // HttpWebRequest raises 304 as a WebException, so "not modified" is handled here
                 // rather than as a success.
-                if (httpresponse.StatusCode == HttpStatusCode.NotModified)
+                if (httpResponse.StatusCode == HttpStatusCode.NotModified)
                 {
-                    var etags = httpresponse.Headers.GetValues("ETag");
+                    var etags = httpResponse.Headers.GetValues("ETag");
                     _etag = etags?[0].Trim('"');
-                    httpresponse.Close();
+                    httpResponse.Close();
                     return default(T);
                 }
 
                 _log.Fatal("HttpException", webException);
                 // Mapped to UnauthorizedAccessException so the message pump can tell an expired
                 // session apart and reconnect.
-                if (httpresponse.StatusCode == HttpStatusCode.Unauthorized)
+                if (httpResponse.StatusCode == HttpStatusCode.Unauthorized)
                     throw new UnauthorizedAccessException(webException.Message, webException);
 
                 var exceptionText = GetExceptionText(webException);
